@@ -1,0 +1,81 @@
+using Newtonsoft.Json;
+
+using Rg.Plugins.Popup.Services;
+
+using Secretary_Info.Models;
+using Secretary_Info.Services;
+
+using System;
+using System.Net.Http;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Secretary_Info.Views.popup
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class posting_edit : Rg.Plugins.Popup.Pages.PopupPage
+    {
+        users user;
+        public posting_edit(users usr)
+        {
+
+            InitializeComponent();
+            user = usr;
+            BindingContext = user;
+
+        }
+
+        private void Edit_Save(object sender, System.EventArgs e)
+        {
+            update();
+        }
+
+        protected async void update()
+        {
+             // The pair carries the user's service id and the edited text, so the posting comes
+             // from the entry's current text.
+             f<int, string> data = new f<int, string>(user.service_id,posting.Text);
+            try
+            {
+                if (NetworkCheck.IsInternet())
+                {
+                    var httpClient = new HttpClient();
+                    string postData = JsonConvert.SerializeObject(data);
+                    var uri =  API.BaseUrl + "BasicInfo2.php";
+                    var response = await httpClient.PostAsync(uri, new StringContent(postData));
+                    string content = await response.Content.ReadAsStringAsync();
+                    rmsg rtnmsg = new rmsg();
+                    rtnmsg = JsonConvert.DeserializeObject<rmsg>(content);
+                    // Success is judged only by a non-empty body, and the HTTP status code is not
+                    // checked.
+                    if (content != "")
+                    {
+                        rtnmsg = JsonConvert.DeserializeObject<rmsg>(content);
+                        // Closing pops the top popup, so this page must still be the topmost popup
+                        // when the reply arrives.
+                        await PopupNavigation.Instance.PopAsync();
+
+                        
+                    }
+                    else
+                    {
+                        await DisplayAlert("Message", "Error Occared", "Ok");
+                    }
+                }
+                else
+                {
+                    // Without a connection, the user sees the same message as for an empty reply.
+                    await DisplayAlert("Message", "Error Occared", "Ok");
+
+                }
+
+            }
+            catch (Exception e)
+            {
+                // Any exception is only written to the console, and the popup stays open.
+                Console.Write(e.Message);
+
+            }
+        }
+    }
+}
