@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ImageCircle.Forms.Plugin.Abstractions;
-using HtmlLabel.Forms.Plugin.Abstractions;
+using LabelHtml.Forms.Plugin.Abstractions;
 using Plugin.Messaging;
 using Secretary_Info.Models;
 using Newtonsoft.Json;

@@ -8,11 +8,10 @@ using System;
 using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static Secretary_Info.Services.GeneralServices;
 namespace Secretary_Info.Views.popup
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class children_edit : PopupPage
+    public partial class children_edit : Rg.Plugins.Popup.Pages.PopupPage
     {
         /// <summary>
         /// Shared with the XAML bindings, so the entries start out showing this object's values;

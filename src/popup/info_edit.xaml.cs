@@ -15,7 +15,7 @@ using Newtonsoft.Json;
 namespace Secretary_Info.Views.popup
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class info_edit : PopupPage
+    public partial class info_edit : Rg.Plugins.Popup.Pages.PopupPage
     {
         private Models.users user;
         /// <summary>

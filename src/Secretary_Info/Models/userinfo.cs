@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xamarin.Forms;
 using Newtonsoft.Json;
 
@@ -10,11 +11,19 @@ namespace Secretary_Info.Models
         /// only the first element.
         /// </summary>
         [JsonProperty("user")]
-        public User[] user { get; set; }
+        public List<users> user { get; set; }
+
+        /// <summary>
+        /// Every member, filled by SplashPage from allUser.php; the directory and its search read it.
+        /// </summary>
+        public static List<users> user_list { get; set; }
     }
 
-    public partial class User
+    public partial class users
     {
+        [JsonProperty("service_id")]
+        public int service_id { get; set; }
+
         [JsonProperty("name")]
         public string name { get; set; }
 
@@ -39,5 +48,35 @@ namespace Secretary_Info.Models
 
         [JsonProperty("address")]
         public string address { get; set; }
+
+        [JsonProperty("designation")]
+        public string designation { get; set; }
+
+        [JsonProperty("post_name")]
+        public string post_name { get; set; }
+
+        [JsonProperty("paddress")]
+        public string paddress { get; set; }
+
+        [JsonProperty("dob")]
+        public string dob { get; set; }
+
+        [JsonProperty("sp_name")]
+        public string sp_name { get; set; }
+
+        [JsonProperty("child_name")]
+        public string child_name { get; set; }
+
+        [JsonProperty("dow")]
+        public string dow { get; set; }
+
+        [JsonProperty("blood_group")]
+        public string blood_group { get; set; }
+
+        [JsonProperty("mobile_number")]
+        public string mobile_number { get; set; }
+
+        [JsonProperty("family")]
+        public string family { get; set; }
     }
 }

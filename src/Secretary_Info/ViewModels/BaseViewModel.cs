@@ -1,0 +1,7 @@
+namespace Secretary_Info.ViewModels
+{
+    public class BaseViewModel
+    {
+        public string Title { get; set; }
+    }
+}
