@@ -78,7 +78,7 @@ namespace Host
                     if (now != shown)
                         Console.WriteLine("page: " + (shown = now));
                 }
-                catch (InvalidOperationException)
+                catch (Exception)
                 {
                     // The app changed its pages while they were read: the next look sees them.
                 }
@@ -126,15 +126,9 @@ namespace Host
 
         public IIsolatedStorageFile GetUserStoreForApplication() => folder;
 
-        public void StartTimer(TimeSpan interval, Func<bool> callback)
-        {
-            Timer timer = null;
-            timer = new Timer(_ =>
-            {
-                if (!callback())
-                    timer.Dispose();
-            }, null, interval, interval);
-        }
+        // Nothing in the app reaches the members below without a renderer.
+
+        public void StartTimer(TimeSpan interval, Func<bool> callback) => throw new NotSupportedException();
 
         public Ticker CreateTicker() => throw new NotSupportedException();
 

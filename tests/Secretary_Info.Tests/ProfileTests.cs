@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Threading.Tasks;
 using Rg.Plugins.Popup.Services;
 using Secretary_Info.Models;
 using Secretary_Info.Views;
@@ -116,7 +117,7 @@ namespace Secretary_Info.Tests
         }
 
         [Fact]
-        public void Upload_SendsThePickedPhotos_AndPointsProfileAndFamilyAtThem()
+        public async Task Upload_SendsThePickedPhotos_AndPointsProfileAndFamilyAtThem()
         {
             using var run = new AppRun();
             run.Start();
@@ -140,7 +141,7 @@ namespace Secretary_Info.Tests
             var member = Reloaded(run);
             Assert.Equal(run.BaseUrl + "photos/1001-family.tmp", member.family);
             Assert.Equal(new[] { "Message: Photo saved: " + member.profile, "Message: Photo saved: " + member.family }, run.Platform.Alerts);
-            Assert.Equal(new byte[] { 1, 2, 3 }, new HttpClient().GetByteArrayAsync(member.profile).Result);
+            Assert.Equal(new byte[] { 1, 2, 3 }, await new HttpClient().GetByteArrayAsync(member.profile));
         }
 
         [Fact]
