@@ -1,6 +1,6 @@
 // Part of the stand-in for the phone's Xamarin.Forms platform: the app's own folder on this machine.
-// It keeps Application.Properties across restarts, as a phone does, and is the user store that
-// UriImageSource caches photos in.
+// It keeps Application.Properties across restarts, as a phone does, and is the user store whose
+// cache folder UriImageSource makes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,14 +28,15 @@ namespace Host
 
         public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
 
-        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+        // Only a renderer reads or writes the cached photos, and there is none.
 
-        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult<DateTimeOffset>(File.GetLastWriteTimeUtc(Full(path)));
+        public Task<bool> GetFileExistsAsync(string path) => throw new NotSupportedException();
 
-        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => throw new NotSupportedException();
 
-        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
-            Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => throw new NotSupportedException();
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => throw new NotSupportedException();
 
         public Task<IDictionary<string, object>> DeserializePropertiesAsync() =>
             Task.FromResult<IDictionary<string, object>>(File.Exists(PropertiesFile)

@@ -36,8 +36,6 @@ namespace Secretary_Info.Tests
 
         public App App { get; private set; }
 
-        public string BaseUrl => API.BaseUrl;
-
         public void Start()
         {
             Platform?.Dispose();

@@ -139,7 +139,7 @@ namespace Secretary_Info.Tests
             }
 
             var member = Reloaded(run);
-            Assert.Equal(run.BaseUrl + "photos/1001-family.tmp", member.family);
+            Assert.Equal(Services.API.BaseUrl + "photos/1001-family.tmp", member.family);
             Assert.Equal(new[] { "Message: Photo saved: " + member.profile, "Message: Photo saved: " + member.family }, run.Platform.Alerts);
             Assert.Equal(new byte[] { 1, 2, 3 }, await new HttpClient().GetByteArrayAsync(member.profile));
         }
