@@ -66,6 +66,7 @@ namespace Secretary_Info.Views
             catch (Exception ex)
             {
                 Console.Write(ex.Message);
+                await DisplayAlert("Message", ex.Message, "Ok");
             }
             ProgressLoader.IsVisible = false;
         }

@@ -62,6 +62,7 @@ namespace Secretary_Info.Views
             {
                 Console.Write(ex.Message);
                 ProgressLoader.IsVisible = false;
+                await DisplayAlert("Message", ex.Message, "Ok");
             }
         }
 

@@ -67,6 +67,7 @@ namespace Secretary_Info.Views
                 Console.Write(e.Message);
                 // Hidden on failure as well, so the spinner never runs forever.
                 ProgressLoader.IsVisible = false;
+                await DisplayAlert("Message", e.Message, "Ok");
             }
         }
 

@@ -52,13 +52,14 @@ namespace Secretary_Info.Views
             await Navigation.PushAsync(new ProfilePage());
         }
 
-        async void Logout_clicked(object sender, EventArgs e)
+        void Logout_clicked(object sender, EventArgs e)
         {
             // Removing "usr" here only changes the in-memory Properties. It reaches storage when
             // the app saves them on its own.
             Application.Current.Properties.Remove("usr");
-            // The login page is pushed modally over this stack, so this page stays underneath it.
-            await Navigation.PushModalAsync(new NavigationPage(new LoginPage()));
+            App.IsLoggedIn = false;
+            // The login page replaces the signed-in stack, so the back button can't return to it.
+            Application.Current.MainPage = new NavigationPage(new LoginPage());
         }
 
 

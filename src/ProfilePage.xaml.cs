@@ -46,12 +46,13 @@ namespace Secretary_Info.Views
                     string responsedata = await posting.Content.ReadAsStringAsync();
                     // An empty response body is treated as a failed lookup; any non-empty body is
                     // parsed and must hold at least one user, or indexing [0] throws into the
-                    // catch below.
+                    // catch below and the edit buttons keep the stored login's record.
                     if (responsedata != "")
                     {
-                        user = JsonConvert.DeserializeObject<userinfo>(responsedata);
-                        if (user.user[0].service_id > 0)
+                        userinfo reply = JsonConvert.DeserializeObject<userinfo>(responsedata);
+                        if (reply.user[0].service_id > 0)
                         {
+                            user = reply;
                             // Binding to the first user record drives every {Binding} in the page,
                             // including the two photo sources.
                             BindingContext = user.user[0];
@@ -70,6 +71,7 @@ namespace Secretary_Info.Views
             catch (Exception ex)
             {
                 Console.Write(ex.Message);
+                await DisplayAlert("Message", ex.Message, "Ok");
             }
             // Runs after both the success path and the caught exception, so the loader always
             // hides once the request ends or fails; it stays visible only when no "usr" entry
@@ -106,9 +108,10 @@ namespace Secretary_Info.Views
 
             // The factory calls GetStream again each time the image loads, so the picked file must
             // stay readable after upload opens its own stream.
+            MediaFile picked = mediaFile;
             imgprofile.Source = ImageSource.FromStream(() =>
             {
-                return mediaFile.GetStream();
+                return picked.GetStream();
             });
             // Not awaited; the upload result arrives later as an alert while the page stays
             // interactive.
@@ -116,16 +119,23 @@ namespace Secretary_Info.Views
         }
         async void uploadimg(int sid, string url)
         {
-            MultipartFormDataContent requestContent = new MultipartFormDataContent();
-            // The form field name and file name are wrapped in literal quotes inside the
-            // Content-Disposition header.
-            requestContent.Add(new StreamContent(mediaFile.GetStream()), "\"file\"", $"\"{mediaFile.Path}\"");
-            HttpClient httpClient = new HttpClient();
-            // The service ID travels in the query string, not in the multipart body.
-            string uri = API.BaseUrl + url + "?sid=" + sid;
-            var posting = await httpClient.PostAsync(uri, requestContent);
-            string responsedata = await posting.Content.ReadAsStringAsync();
-            await DisplayAlert("Message", responsedata, "Ok");
+            try
+            {
+                MultipartFormDataContent requestContent = new MultipartFormDataContent();
+                // The form field name and file name are wrapped in literal quotes inside the
+                // Content-Disposition header.
+                requestContent.Add(new StreamContent(mediaFile.GetStream()), "\"file\"", $"\"{mediaFile.Path}\"");
+                HttpClient httpClient = new HttpClient();
+                // The service ID travels in the query string, not in the multipart body.
+                string uri = API.BaseUrl + url + "?sid=" + sid;
+                var posting = await httpClient.PostAsync(uri, requestContent);
+                string responsedata = await posting.Content.ReadAsStringAsync();
+                await DisplayAlert("Message", responsedata, "Ok");
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Message", ex.Message, "Ok");
+            }
         }
         private async void Btnspimg_Clicked(object sender, EventArgs e)
         {
@@ -135,15 +145,16 @@ namespace Secretary_Info.Views
                 await DisplayAlert("Message", "Is not supported", "Ok");
                 return;
             }
-            // Shares the mediaFile field with the profile picker, so a later pick replaces the
-            // stream both image factories read.
+            // Shares the mediaFile field with the profile picker, which uploadimg reads; each
+            // image factory keeps its own pick.
             mediaFile = await CrossMedia.Current.PickPhotoAsync();
             if (mediaFile == null)
                 return;
 
+            MediaFile picked = mediaFile;
             imgspause.Source = ImageSource.FromStream(() =>
             {
-                return mediaFile.GetStream();
+                return picked.GetStream();
             });
             uploadimg(user.user[0].service_id, "ProfileImage2.php");
         }

@@ -58,6 +58,7 @@ namespace Secretary_Info.Views
             catch(Exception ex)
             {
                 Console.Write(ex.Message);
+                await DisplayAlert("Message", ex.Message, "Ok");
             }
 
             // Runs on every path, including after a caught exception, so the spinner always stops.

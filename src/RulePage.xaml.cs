@@ -56,6 +56,7 @@ namespace Secretary_Info.Views
                 Console.Write(ex.Message);
                 // Repeated here because an exception skips the hide inside the try.
                 ProgressLoader.IsVisible = false;
+                await DisplayAlert("Message", ex.Message, "Ok");
             }
         }
     }

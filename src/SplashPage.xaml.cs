@@ -41,6 +41,7 @@ namespace Secretary_Info.Views
             catch (Exception ex)
             {
                 Console.Write(ex.Message);
+                await DisplayAlert("Message", ex.Message, "Ok");
             }
             ProgressLoader.IsVisible = false;
         }

@@ -57,9 +57,8 @@ namespace Secretary_Info.Views.popup
                     string textResult = await response.Content.ReadAsStringAsync();
                                                          
                     rmsg models = new rmsg();                                     
-                    // Any non-empty reply closes the popup; the reply is deserialized, but nothing
-                    // in it is checked, so an error message from the service still closes it.
-                    if (textResult != "")
+                    // A non-empty reply closes the popup unless the service says it refused.
+                    if (textResult != "" && !JsonConvert.DeserializeObject<rmsg>(textResult).error)
                     {                       
                     var result = JsonConvert.DeserializeObject<rmsg>(textResult);                    
                     await PopupNavigation.Instance.PopAsync(true);                    
@@ -77,8 +76,9 @@ namespace Secretary_Info.Views.popup
             }
             catch (Exception ex)
             {
-                // Failures only reach the console; no alert is shown and the popup stays open.
+                // The popup stays open with the same alert as the other failures.
                 System.Console.Write(ex.Message);               
+                await DisplayAlert("Message", "Error Occared", "Ok");
             }
         }
     }

@@ -57,9 +57,8 @@ namespace Secretary_Info.Views.popup
                     var responseContent = await response.Content.ReadAsStringAsync();
                     var responn = new rmsg();
                     var model = JsonConvert.DeserializeObject<rmsg>(responseContent);
-                    // Any non-empty reply closes the popup, whatever its content; only an empty
-                    // body shows the error.
-                    if (responseContent != "")
+                    // A non-empty reply closes the popup unless the service says it refused.
+                    if (responseContent != "" && !model.error)
                     {
                         var model1 = JsonConvert.DeserializeObject<rmsg>(responseContent);
 
@@ -77,8 +76,9 @@ namespace Secretary_Info.Views.popup
             }
             catch (Exception ex)
             {
-                // Failures are only written to the console; the popup stays open with no message.
+                // The popup stays open with the same alert as the other failures.
                 System.Console.Write(ex.Message);
+                await DisplayAlert("Message", "Error Occared", "Ok");
             }
         }
     }

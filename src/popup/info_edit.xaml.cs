@@ -56,9 +56,9 @@ namespace Secretary_Info.Views.popup
                     Models.rmsg rmsg = new Models.rmsg();
                     rmsg =
                           JsonConvert.DeserializeObject<Models.rmsg>(returnmessage);
-                    // Any non-empty reply body counts as success and closes the popup. An empty
-                    // body, or no network, shows the alert and keeps the popup open.
-                    if (returnmessage != "")
+                    // A non-empty reply closes the popup unless the service says it refused. An
+                    // empty body, a refusal, or no network shows the alert and keeps the popup open.
+                    if (returnmessage != "" && !rmsg.error)
                     {
                         rmsg =
                         JsonConvert.DeserializeObject<Models.rmsg>(returnmessage);
@@ -75,6 +75,7 @@ namespace Secretary_Info.Views.popup
             catch (Exception ex)
             {
                 Console.Write(ex.Message);
+                await DisplayAlert("Message", "Error Occared", "Ok");
             }
         }
     }

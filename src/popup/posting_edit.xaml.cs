@@ -46,9 +46,9 @@ namespace Secretary_Info.Views.popup
                     string content = await response.Content.ReadAsStringAsync();
                     rmsg rtnmsg = new rmsg();
                     rtnmsg = JsonConvert.DeserializeObject<rmsg>(content);
-                    // Success is judged only by a non-empty body, and the HTTP status code is not
-                    // checked.
-                    if (content != "")
+                    // Success is judged by a non-empty body that the service does not mark as an
+                    // error; the HTTP status code is not checked.
+                    if (content != "" && !rtnmsg.error)
                     {
                         rtnmsg = JsonConvert.DeserializeObject<rmsg>(content);
                         // Closing pops the top popup, so this page must still be the topmost popup
@@ -72,8 +72,9 @@ namespace Secretary_Info.Views.popup
             }
             catch (Exception e)
             {
-                // Any exception is only written to the console, and the popup stays open.
+                // The popup stays open with the same alert as the other failures.
                 Console.Write(e.Message);
+                await DisplayAlert("Message", "Error Occared", "Ok");
 
             }
         }

@@ -91,6 +91,10 @@ namespace Secretary_Info.Tests
             Logout(run);
 
             Assert.False(run.App.Properties.ContainsKey("usr"));
+            Assert.False(App.IsLoggedIn);
+            // The phone's back button, as its platform sends it to the top root page.
+            (run.App.MainPage.Navigation.ModalStack.LastOrDefault() ?? run.App.MainPage).SendBackButtonPressed();
+            Assert.IsType<LoginPage>(run.Platform.Shown);
             run.Login("1002", "karim1002");
             Assert.Contains("\"service_id\":1002", (string)run.App.Properties["usr"]);
         }

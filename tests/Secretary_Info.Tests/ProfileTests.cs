@@ -145,6 +145,27 @@ namespace Secretary_Info.Tests
         }
 
         [Fact]
+        public void Upload_WhenTheServiceCannotBeReached_AlertsTheFailure()
+        {
+            using var run = new AppRun();
+            run.Start();
+            var tab = ProfileTab(run);
+            var photo = Path.GetTempFileName();
+            Environment.SetEnvironmentVariable("PICK_PHOTO", photo);
+            Services.API.BaseUrl = "http://127.0.0.1:1/";
+            try
+            {
+                AppRun.Find<ImageButton>(tab, b => ((FileImageSource)b.Source).File == "upload.png").SendClicked();
+                Assert.StartsWith("Message: ", run.WaitFor(() => run.Platform.Alerts.FirstOrDefault()));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PICK_PHOTO", null);
+                File.Delete(photo);
+            }
+        }
+
+        [Fact]
         public void Upload_WithNoPhotoPicked_SendsNothing()
         {
             using var run = new AppRun();
