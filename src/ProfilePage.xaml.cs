@@ -37,7 +37,7 @@ namespace Secretary_Info.Views
             {
                 if (NetworkCheck.IsInternet())
                 {
-                    g<int> data = new g<int>(serviceid);
+                    IdRequest<int> data = new IdRequest<int>(serviceid);
                     string uri = API.BaseUrl + "Profile.php";
                     HttpClient httpClient = new HttpClient();
                     var jsonserion = JsonConvert.SerializeObject(data);

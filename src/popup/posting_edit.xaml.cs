@@ -34,7 +34,7 @@ namespace Secretary_Info.Views.popup
         {
              // The pair carries the user's service id and the edited text, so the posting comes
              // from the entry's current text.
-             f<int, string> data = new f<int, string>(user.service_id,posting.Text);
+             IdValueRequest<int, string> data = new IdValueRequest<int, string>(user.service_id,posting.Text);
             try
             {
                 if (NetworkCheck.IsInternet())

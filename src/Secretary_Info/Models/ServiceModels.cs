@@ -48,9 +48,9 @@ namespace Secretary_Info.Models
     /// <summary>
     /// A request that names one record: {"id":…}.
     /// </summary>
-    public class g<T>
+    public class IdRequest<T>
     {
-        public g(T id)
+        public IdRequest(T id)
         {
             this.id = id;
         }
@@ -61,9 +61,9 @@ namespace Secretary_Info.Models
     /// <summary>
     /// A request that sets one value of one record: {"id":…,"value":…}.
     /// </summary>
-    public class f<T1, T2>
+    public class IdValueRequest<T1, T2>
     {
-        public f(T1 id, T2 value)
+        public IdValueRequest(T1 id, T2 value)
         {
             this.id = id;
             this.value = value;
