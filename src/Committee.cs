@@ -38,17 +38,16 @@ namespace Secretary_Info.Views
                 if (NetworkCheck.IsInternet())
                 {
                     HttpClient httpClient = new HttpClient();
-                    var json = await httpClient.GetAsync(API.BaseUrl + "Comitee.php");
-                    var jsonResult = await json.Content.ReadAsStringAsync();
-                    comitteL Committee = new comitteL();
+                    var response = await httpClient.GetAsync(API.BaseUrl + "Comitee.php");
+                    var jsonResult = await response.Content.ReadAsStringAsync();
                     // An empty body leaves the list unbound rather than failing in
                     // deserialization.
                     if (jsonResult != "")
                     {
-                        Committee = JsonConvert.DeserializeObject<comitteL>(jsonResult);
+                        comitteL committee = JsonConvert.DeserializeObject<comitteL>(jsonResult);
                         // Each item needs sl_id, name_service_id, designation_with_posting and
                         // curret_post to match the bindings in the item template.
-                        ItemsListView.ItemsSource = Committee.comitte;
+                        ItemsListView.ItemsSource = committee.comitte;
                     }
                 }
                 else

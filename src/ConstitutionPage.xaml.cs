@@ -41,12 +41,10 @@ namespace Secretary_Info.Views
                     var RuleResult = await hc.GetAsync(uri);
                     string content = await RuleResult.Content.ReadAsStringAsync();
 
-                    ruleL rules = new ruleL();
-
                     // An empty reply skips parsing and leaves the label blank.
                     if (content != "")
                     {
-                        rules = JsonConvert.DeserializeObject<ruleL>(content);
+                        ruleL rules = JsonConvert.DeserializeObject<ruleL>(content);
 
 
                         // Only the first entry's details are shown.

@@ -52,11 +52,10 @@ namespace Secretary_Info.Views
                     string jsonStringify = JsonConvert.SerializeObject(body);
                     var response = await httpClient.PostAsync(API.BaseUrl + "login.php", new StringContent(jsonStringify));
                     string jsonData = await response.Content.ReadAsStringAsync();
-                    userinfo user = new userinfo();
                     rmsg error=JsonConvert.DeserializeObject<rmsg>(jsonData);
                     if (!error.error)
                     {
-                        user = JsonConvert.DeserializeObject<userinfo>(jsonData);
+                        userinfo user = JsonConvert.DeserializeObject<userinfo>(jsonData);
                         if (user.user[0].service_id > 0)
                         {
                             Application.Current.Properties.Add("usr", jsonData);

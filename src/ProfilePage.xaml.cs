@@ -40,10 +40,9 @@ namespace Secretary_Info.Views
                     IdRequest<int> data = new IdRequest<int>(serviceid);
                     string uri = API.BaseUrl + "Profile.php";
                     HttpClient httpClient = new HttpClient();
-                    var jsonserion = JsonConvert.SerializeObject(data);
-                    var params3 = new StringContent(jsonserion);
-                    var posting = await httpClient.PostAsync(uri, params3);
-                    string responsedata = await posting.Content.ReadAsStringAsync();
+                    var json = JsonConvert.SerializeObject(data);
+                    var response = await httpClient.PostAsync(uri, new StringContent(json));
+                    string responsedata = await response.Content.ReadAsStringAsync();
                     // An empty response body is treated as a failed lookup; any non-empty body is
                     // parsed and must hold at least one user, or indexing [0] throws into the
                     // catch below and the edit buttons keep the stored login's record.
@@ -128,8 +127,8 @@ namespace Secretary_Info.Views
                 HttpClient httpClient = new HttpClient();
                 // The service ID travels in the query string, not in the multipart body.
                 string uri = API.BaseUrl + url + "?sid=" + sid;
-                var posting = await httpClient.PostAsync(uri, requestContent);
-                string responsedata = await posting.Content.ReadAsStringAsync();
+                var response = await httpClient.PostAsync(uri, requestContent);
+                string responsedata = await response.Content.ReadAsStringAsync();
                 await DisplayAlert("Message", responsedata, "Ok");
             }
             catch (Exception ex)

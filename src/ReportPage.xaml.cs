@@ -34,13 +34,11 @@ namespace Secretary_Info.Views
                     HttpClient client = new HttpClient();
                     var result = await client.GetAsync(API.BaseUrl + "allDesignation.php");
                     string apiresult = await result.Content.ReadAsStringAsync();
-                    userinfo reportdata = new userinfo();
-                    
                     // An empty body means no list and shows the alert; a non-empty body is
                     // deserialized and bound only when it holds at least one user.
                     if (apiresult != "")
                     {
-                        reportdata = JsonConvert.DeserializeObject<userinfo>(apiresult);
+                        userinfo reportdata = JsonConvert.DeserializeObject<userinfo>(apiresult);
                         if (reportdata.user.Count > 0)
                         {
                             ItemsListView.ItemsSource = reportdata.user;

@@ -36,10 +36,9 @@ namespace Secretary_Info.Views
                     var result = await client.GetAsync(API.BaseUrl + "Rule.php");
 
                     string apiresult = await result.Content.ReadAsStringAsync();
-                    ruleL rule = new ruleL();
                     if (apiresult != "")
                     {
-                        rule = JsonConvert.DeserializeObject<ruleL>(apiresult);
+                        ruleL rule = JsonConvert.DeserializeObject<ruleL>(apiresult);
                         // Only the first rule's details are shown; an empty rule list throws and
                         // lands in the catch.
                         hcontent.Text = rule.rule[0].details;

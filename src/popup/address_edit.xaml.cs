@@ -56,11 +56,9 @@ namespace Secretary_Info.Views.popup
                     HttpResponseMessage response = await httpClient.PostAsync(API.BaseUrl + "BasicInfo3.php", new StringContent(json));
                     string textResult = await response.Content.ReadAsStringAsync();
                                                          
-                    rmsg models = new rmsg();                                     
                     // A non-empty reply closes the popup unless the service says it refused.
                     if (textResult != "" && !JsonConvert.DeserializeObject<rmsg>(textResult).error)
                     {                       
-                    var result = JsonConvert.DeserializeObject<rmsg>(textResult);                    
                     await PopupNavigation.Instance.PopAsync(true);                    
                     }
 

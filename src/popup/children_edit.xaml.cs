@@ -55,13 +55,10 @@ namespace Secretary_Info.Views.popup
 
                     HttpResponseMessage response = await client.PostAsync(API.BaseUrl + "BasicInfo4.php", new StringContent(json));
                     var responseContent = await response.Content.ReadAsStringAsync();
-                    var responn = new rmsg();
                     var model = JsonConvert.DeserializeObject<rmsg>(responseContent);
                     // A non-empty reply closes the popup unless the service says it refused.
                     if (responseContent != "" && !model.error)
                     {
-                        var model1 = JsonConvert.DeserializeObject<rmsg>(responseContent);
-
                         await PopupNavigation.Instance.PopAsync(true);
                     }
                     else

@@ -53,15 +53,12 @@ namespace Secretary_Info.Views.popup
                     string jsonstring = JsonConvert.SerializeObject(register);
                     HttpResponseMessage response = await client.PostAsync(Services.API.BaseUrl + "BasicInfo1.php", new StringContent(jsonstring));
                     string returnmessage = await response.Content.ReadAsStringAsync();
-                    Models.rmsg rmsg = new Models.rmsg();
-                    rmsg =
+                    Models.rmsg rmsg =
                           JsonConvert.DeserializeObject<Models.rmsg>(returnmessage);
                     // A non-empty reply closes the popup unless the service says it refused. An
                     // empty body, a refusal, or no network shows the alert and keeps the popup open.
                     if (returnmessage != "" && !rmsg.error)
                     {
-                        rmsg =
-                        JsonConvert.DeserializeObject<Models.rmsg>(returnmessage);
                         await PopupNavigation.Instance.PopAsync();
                         return;
                     }

@@ -44,13 +44,11 @@ namespace Secretary_Info.Views.popup
                     var uri =  API.BaseUrl + "BasicInfo2.php";
                     var response = await httpClient.PostAsync(uri, new StringContent(postData));
                     string content = await response.Content.ReadAsStringAsync();
-                    rmsg rtnmsg = new rmsg();
-                    rtnmsg = JsonConvert.DeserializeObject<rmsg>(content);
+                    rmsg rtnmsg = JsonConvert.DeserializeObject<rmsg>(content);
                     // Success is judged by a non-empty body that the service does not mark as an
                     // error; the HTTP status code is not checked.
                     if (content != "" && !rtnmsg.error)
                     {
-                        rtnmsg = JsonConvert.DeserializeObject<rmsg>(content);
                         // Closing pops the top popup, so this page must still be the topmost popup
                         // when the reply arrives.
                         await PopupNavigation.Instance.PopAsync();
