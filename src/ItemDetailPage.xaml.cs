@@ -12,18 +12,18 @@ namespace Secretary_Info.Views
     public partial class ItemDetailPage : ContentPage
     {
         ItemDetailViewModel viewModel;
-        public ItemDetailPage(users viewModel)
+        public ItemDetailPage(users user)
         {
             InitializeComponent();
-            BindingContext = viewModel;
+            BindingContext = user;
 
             // The "0000-00-00" sentinel leaves tdob showing the raw bound text; any other value
             // must parse as a date or Convert.ToDateTime throws here.
-            if(viewModel.dob != "0000-00-00")
+            if(user.dob != "0000-00-00")
             {
                 // Overwrites the bound dob with day and month only, e.g. "1970-03-05" becomes "05
                 // March"; the year is dropped.
-                tdob.Text = Convert.ToDateTime(viewModel.dob).ToString("dd MMMM");
+                tdob.Text = Convert.ToDateTime(user.dob).ToString("dd MMMM");
             }
         }
 

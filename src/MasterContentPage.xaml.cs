@@ -23,10 +23,10 @@ namespace Secretary_Info.Views
             // Without a saved "usr" entry the photo and name stay blank and the menu still opens.
             if (Application.Current.Properties.ContainsKey("usr"))
             {
-                string userinfo = (string)Application.Current.Properties["usr"];
+                string json = (string)Application.Current.Properties["usr"];
                 // Null JSON or an empty array makes the indexing below throw; only the first user
                 // is shown.
-                user = JsonConvert.DeserializeObject<userinfo>(userinfo);
+                user = JsonConvert.DeserializeObject<userinfo>(json);
                 imgprofile.Source = user.user[0].profile;
                 lname.Text = user.user[0].name;
             }

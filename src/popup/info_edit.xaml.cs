@@ -8,9 +8,7 @@ using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Animations;
 
 using Newtonsoft.Json;
-using System;
 using System.Net.Http;
-using Newtonsoft.Json;
 
 namespace Secretary_Info.Views.popup
 {
